@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using torrelio;
+using Xunit;
+
+public class BASV0580Tests
+{
+    BASV0580 form = new BASV0580();
+
+    public BASV0580Tests()
+    {
+        File.Delete("sales.db");
+        SearchStdLogic.execute(File.ReadAllText("sql/schema.sql") + File.ReadAllText("../../../../stubs/sample.sql"), null);
+        SearchStdLogic.loginSession["login_eig_cd"] = "01";
+        form.Show();
+    }
+
+    Control control(string id) => form.getControl(id);
+
+    [Fact]
+    public void initialDisplay()
+    {
+        DateTime last = DateTime.Today.AddDays(-DateTime.Today.Day);
+        Assert.Equal($"01 {last:yyyyMM}01 {last:yyyyMMdd} True False", string.Join(" ", control("eig_cd").Text,
+            control("syori_ymd_fr").Text, control("syori_ymd_to").Text, control("rdo_hmcat").Visible, control("nk_cond_panel").Visible));
+    }
+}
