@@ -17,7 +17,19 @@ public class BASV0580Tests
         form.Show();
     }
 
+    BASV0580Logic logic => (BASV0580Logic)form.logic;
+
     Control control(string id) => form.getControl(id);
+
+    string search()
+    {
+        control("syori_ymd_fr").Text = "";
+        logic.doSearch();
+        return rows(form);
+    }
+
+    static string rows(BaseSearchForm screen) => string.Join(" ", ((BaseGrid)screen.getControl("grdList")).Rows.Cast<DataGridViewRow>()
+        .Select(row => string.Join(",", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value))));
 
     [Fact]
     public void initialDisplay()
@@ -25,5 +37,15 @@ public class BASV0580Tests
         DateTime last = DateTime.Today.AddDays(-DateTime.Today.Day);
         Assert.Equal($"01 {last:yyyyMM}01 {last:yyyyMMdd} True False", string.Join(" ", control("eig_cd").Text,
             control("syori_ymd_fr").Text, control("syori_ymd_to").Text, control("rdo_hmcat").Visible, control("nk_cond_panel").Visible));
+    }
+
+    [Fact]
+    public void searchSumsByItem()
+    {
+        ((RadioButton)control("rdo_hdcat")).Checked = true;
+        Assert.Equal("10,5,500 20,4,400", search());
+        control("eig_cd").Text = "";
+        search();
+        Assert.Equal("事業所を入力してください", control("status").Text);
     }
 }
