@@ -158,11 +158,9 @@ namespace torrelio
 
             //ハッシュテーブル
             Hashtable ht = new Hashtable();
-            // These are the current field values, which may differ from the last search if the
-            // user has since edited them.
-            ht.Add("eig_cd", this.getFieldString("eig_cd"));
-            ht.Add("syori_ymd_fr", this.getFieldString("syori_ymd_fr"));
-            ht.Add("syori_ymd_to", this.getFieldString("syori_ymd_to"));
+            ht.Add("eig_cd", this.getSessionString("eig_cd"));
+            ht.Add("syori_ymd_fr", this.getSessionString("syori_ymd_fr"));
+            ht.Add("syori_ymd_to", this.getSessionString("syori_ymd_to"));
 
             // This reads sum_kbn from the last search, not the current option state, so the key
             // matches the grouping shown in the grid.
@@ -172,9 +170,7 @@ namespace torrelio
             }
             else if ("hmcat".Equals(this.getSessionString("sum_kbn")))
             {
-                // hmcat rows pass only their first two characters as dcat_cd. A value shorter than
-                // 2 characters would throw here.
-                ht.Add("dcat_cd", sel_cd.Substring(0, 2));
+                ht.Add("dcat_cd", sel_cd.Substring(0, Math.Min(2, sel_cd.Length)));
             }
             else
             {

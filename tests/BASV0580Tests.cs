@@ -31,6 +31,20 @@ public class BASV0580Tests
     static string rows(BaseSearchForm screen) => string.Join(" ", ((BaseGrid)screen.getControl("grdList")).Rows.Cast<DataGridViewRow>()
         .Select(row => string.Join(",", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value))));
 
+    static string openChild(Action open)
+    {
+        BaseSearchForm child = null;
+        Timer timer = new Timer { Enabled = true };
+        timer.Tick += delegate
+        {
+            timer.Stop();
+            child = Application.OpenForms.OfType<BaseSearchForm>().Last();
+            child.logic.select();
+        };
+        open();
+        return rows(child);
+    }
+
     [Fact]
     public void initialDisplay()
     {
@@ -47,5 +61,13 @@ public class BASV0580Tests
         control("eig_cd").Text = "";
         search();
         Assert.Equal("事業所を入力してください", control("status").Text);
+    }
+
+    [Fact]
+    public void detail()
+    {
+        search();
+        control("syori_ymd_fr").Text = "20261101";
+        Assert.Equal("01,20261005,S01,10,1001,1,2,200 01,20261103,S01,10,1002,1,3,300", openChild(logic.showDetail));
     }
 }
