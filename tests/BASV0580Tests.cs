@@ -70,4 +70,11 @@ public class BASV0580Tests
         control("syori_ymd_fr").Text = "20261101";
         Assert.Equal("01,20261005,S01,10,1001,1,2,200 01,20261103,S01,10,1002,1,3,300", openChild(logic.showDetail));
     }
+
+    [Fact]
+    public void supplierLookup()
+    {
+        openChild(() => logic.search("sir_cd"));
+        Assert.Equal("S01", control("sir_cd").Text);
+    }
 }
