@@ -77,4 +77,12 @@ public class BASV0580Tests
         openChild(() => logic.search("sir_cd"));
         Assert.Equal("S01", control("sir_cd").Text);
     }
+
+    [Fact]
+    public void export()
+    {
+        string shown = search();
+        logic.export();
+        Assert.Equal("sir_cd,suryo,kingaku " + shown, string.Join(" ", File.ReadAllLines(control("status").Text)));
+    }
 }
