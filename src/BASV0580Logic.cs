@@ -42,15 +42,15 @@ namespace torrelio
             this.createSession();
 
             //事業所コード
-            this.setGroupVisible("eig", "1".Equals(CodeUtil.getName("99", "sir-eig")) ? true : false);
+            this.setGroupVisible("eig", "1".Equals(CodeUtil.getName("99", "sir-eig")));
             this.setFieldString("eig_cd", this.getSessionString("login_eig_cd"));
 
             //入金条件
-            this.setFieldVisible("nk_cond_panel", ("1".Equals(CodeUtil.getName("99", "ntyp-v0580")) ? false : true));
+            this.setFieldVisible("nk_cond_panel", !"1".Equals(CodeUtil.getName("99", "ntyp-v0580")));
 
             //分析項目 ボタンで制御
-            this.setFieldVisible("rdo_hdcat", ("1".Equals(CodeUtil.getName("99", "hdca-v0580")) ? true : false));
-            this.setFieldVisible("rdo_hmcat", ("1".Equals(CodeUtil.getName("99", "hmca-v0580")) ? true : false));
+            this.setFieldVisible("rdo_hdcat", "1".Equals(CodeUtil.getName("99", "hdca-v0580")));
+            this.setFieldVisible("rdo_hmcat", "1".Equals(CodeUtil.getName("99", "hmca-v0580")));
 
             //処理日 初期値
             string yyyyMMdd = this.getAddMonth(this.getNowDate(), -1).Substring(0, 6);
