@@ -53,12 +53,12 @@ namespace torrelio
             this.setFieldVisible("rdo_hmcat", "1".Equals(CodeUtil.getName("99", "hmca-v0580")));
 
             //処理日 初期値
-            string yyyyMMdd = this.getAddMonth(this.getNowDate(), -1).Substring(0, 6);
-            this.setFieldString("syori_ymd_fr", yyyyMMdd + "01");
+            string yyyyMM = this.getAddMonth(this.getNowDate(), -1).Substring(0, 6);
+            this.setFieldString("syori_ymd_fr", yyyyMM + "01");
             // Last day of the previous month: add one month to the 1st, then step back a day. If
             // today is in March, fr is the 1st of February and to is the day before March 1st, so
             // leap years come out right.
-            this.setFieldString("syori_ymd_to", getAddDate(getAddMonth(yyyyMMdd + "01", 1), -1));
+            this.setFieldString("syori_ymd_to", getAddDate(getAddMonth(yyyyMM + "01", 1), -1));
         }
 
         private void settingForm(bool isUpdated)
