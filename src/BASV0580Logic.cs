@@ -178,8 +178,7 @@ namespace torrelio
             }
 
             //子画面
-            BaseSearchForm rf = null;
-            rf = (BaseSearchForm)AssemblyUtil.createInstance("BASV0460");
+            BaseSearchForm rf = (BaseSearchForm)AssemblyUtil.createInstance("BASV0460");
             rf.initValues = ht;
 
             rf.SelectMode = false;
